@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class UHVehiclePhysics : MonoBehaviour {
+	public WheelCollider[] wheels;
+	public float currentMotorTorque = 0;
+	public float maxMotorTorque = 100;
+	public float acceleration = 10;
+	public float friction = 10;
+	
+	// Update is called once per frame
+	void Update () {
+		if(Input.GetKey(KeyCode.W)
+			&& currentMotorTorque < maxMotorTorque){
+			// Holding W adds acceleration each frame up to the cap; released, friction lowers it
+			// each frame, and it is set to 0 once it is not above 0.
+			currentMotorTorque += acceleration;
+		}else if(currentMotorTorque > 0)	
+		{
+			currentMotorTorque -= friction;
+		}else{
+			currentMotorTorque = 0;
+		}
+		
+		for(int current = 0; current < wheels.Length; current++){
+			if(currentMotorTorque > 0 ){
+				wheels[current].motorTorque = currentMotorTorque ;
+				
+			}else{
+				// With no throttle the wheels keep their last torque and lose friction per frame,
+				// so they can dip slightly below zero.
+				if(wheels[current].motorTorque > 0){
+					wheels[current].motorTorque -= friction;
+				}
+			}
+		}
+	}
+}
