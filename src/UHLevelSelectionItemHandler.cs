@@ -53,15 +53,14 @@ public class UHLevelSelectionItemHandler : MonoBehaviour {
 			}
 			break;
 		case UHLevelSelectionItemType.totalTimeText:
-			// Minutes and seconds get a leading zero below 10, e.g. 125 gives "02:05". This uses
-			// itemIndex directly, so -1 is not resolved here.
-			string minValWithZero = string.Empty + FindObjectOfType<UHLevelManager>().levels[itemIndex].totalTime/60;
+			// Minutes and seconds get a leading zero below 10, e.g. 125 gives "02:05".
+			string minValWithZero = string.Empty + FindObjectOfType<UHLevelManager>().levels[displayIndex].totalTime/60;
 			if(int.Parse(minValWithZero) < 10){
 				
 				minValWithZero = "0" + minValWithZero;
 			}
 			
-			string secValWithZero = string.Empty + FindObjectOfType<UHLevelManager>().levels[itemIndex].totalTime%60;
+			string secValWithZero = string.Empty + FindObjectOfType<UHLevelManager>().levels[displayIndex].totalTime%60;
 			if(int.Parse(secValWithZero) < 10){	
 				secValWithZero = "0" + secValWithZero;					
 			}	

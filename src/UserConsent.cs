@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public enum StudioPrivacyPolicy
 {
@@ -46,6 +47,7 @@ public class UserConsent : MonoBehaviour
 
     void LoadMainScene()
     {
+        SceneManager.LoadScene(1);
     }
 
     void OpenLinks(StudioPrivacyPolicy _policy)
