@@ -12,7 +12,7 @@ static class Program {
 	static void Main(){
 		PlayerPrefs.DeleteAll();
 		Scenes.launch();
-		Console.WriteLine("First launch: consent screen shown: " + Scenes.objects["UserConsent"].activeSelf);
+		Console.WriteLine("First launch: analytics started: " + GameAnalyticsSDK.GameAnalytics.initialized + ", consent screen shown: " + Scenes.objects["UserConsent"].activeSelf);
 		Scenes.click("Ok");
 		Console.WriteLine("Ok: ads started with consent " + ConsoliAds.Instance.userConsent + ", screen shown: " + Scenes.objects["UserConsent"].activeSelf);
 		waitForScene(Scenes.garage);

@@ -26,6 +26,7 @@ public class ConsentTests : GameTest {
 	[Fact]
 	public void okStartsAdsWithConsentAndLoadsMainSceneAfterWait(){
 		Scenes.launch();
+		Assert.True(GameAnalyticsSDK.GameAnalytics.initialized);
 		Assert.True(shown("UserConsent"));
 		Scenes.click("Ok");
 		Assert.True(ConsoliAds.Instance.userConsent);
