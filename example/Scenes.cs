@@ -46,10 +46,7 @@ public static class Scenes {
 	}
 
 	static T add<T>(string name, Action<T> setup = null, Transform parent = null) where T : Component, new() {
-		var go = new GameObject(name);
-		objects[name] = go;
-		go.SetActive(false);
-		go.transform.parent = parent;
+		GameObject go = hidden(name, parent);
 		T component = go.AddComponent<T>();
 		setup?.Invoke(component);
 		go.SetActive(true);
