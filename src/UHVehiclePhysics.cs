@@ -9,11 +9,10 @@ public class UHVehiclePhysics : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(Input.GetKey(KeyCode.W)
-			&& currentMotorTorque < maxMotorTorque){
+		if(Input.GetKey(KeyCode.W)){
 			// Holding W adds acceleration each frame up to the cap; released, friction lowers it
 			// each frame, and it is set to 0 once it is not above 0.
-			currentMotorTorque += acceleration;
+			currentMotorTorque = Mathf.Min(currentMotorTorque + acceleration, maxMotorTorque);
 		}else if(currentMotorTorque > 0)	
 		{
 			currentMotorTorque -= friction;
@@ -26,10 +25,9 @@ public class UHVehiclePhysics : MonoBehaviour {
 				wheels[current].motorTorque = currentMotorTorque ;
 				
 			}else{
-				// With no throttle the wheels keep their last torque and lose friction per frame,
-				// so they can dip slightly below zero.
+				// With no throttle the wheels keep their last torque and lose friction per frame, down to zero.
 				if(wheels[current].motorTorque > 0){
-					wheels[current].motorTorque -= friction;
+					wheels[current].motorTorque = Mathf.Max(wheels[current].motorTorque - friction, 0);
 				}
 			}
 		}

@@ -234,6 +234,8 @@ namespace UnityEngine
     public static class Mathf
     {
         public static int Clamp(int value, int min, int max) { return Math.Clamp(value, min, max); }
+        public static float Min(float a, float b) { return Math.Min(a, b); }
+        public static float Max(float a, float b) { return Math.Max(a, b); }
         public static float Clamp01(float value) { return Math.Clamp(value, 0, 1); }
         public static int CeilToInt(float f) { return (int)MathF.Ceiling(f); }
         public static int FloorToInt(float f) { return (int)MathF.Floor(f); }
