@@ -66,7 +66,7 @@ public class UHLevelSelectionItemHandler : MonoBehaviour {
 			}	
 			
 			if(GetComponent<Text>() != null){
-			GetComponent<Text>().text = string.Empty + minValWithZero + ":" + secValWithZero;
+			GetComponent<Text>().text = minValWithZero + ":" + secValWithZero;
 			}else{
 				Debug.Log("null for: " + gameObject.name);
 			}
@@ -89,7 +89,7 @@ public class UHLevelSelectionItemHandler : MonoBehaviour {
 			}	
 			
 			if(GetComponent<Text>() != null){
-				GetComponent<Text>().text = string.Empty + minValWithZero2 + ":" + secValWithZero2;
+				GetComponent<Text>().text = minValWithZero2 + ":" + secValWithZero2;
 			}else{
 				Debug.Log("null for: " + gameObject.name);
 			}

@@ -49,7 +49,7 @@ public class UHShowcaseItemHandler : MonoBehaviour {
 					// Spawns the model only while this slot is the one shown and destroys it when
 					// the shown index moves away, so only one copy exists per slot.
 					if(showcaseManager.displayIndex == itemIndex && displayCache == null){
-						displayCache = Instantiate(showcaseManager.showcaseItems[itemIndex].showcasePrefab, transform.position, transform.rotation) as GameObject;
+						displayCache = Instantiate(showcaseManager.showcaseItems[itemIndex].showcasePrefab, transform.position, transform.rotation);
 						// Relayers the spawned model before parenting; see changeObjectsLayer.
 						changeObjectsLayer(displayCache);						
 						displayCache.transform.parent = transform;
@@ -59,7 +59,7 @@ public class UHShowcaseItemHandler : MonoBehaviour {
 					}
 				}else{
 					if(displayCache == null){
-						displayCache = Instantiate(showcaseManager.showcaseItems[itemIndex].showcasePrefab, transform.position, transform.rotation) as GameObject;
+						displayCache = Instantiate(showcaseManager.showcaseItems[itemIndex].showcasePrefab, transform.position, transform.rotation);
 						displayCache.transform.parent = transform;
 					}
 				}
