@@ -77,10 +77,10 @@ public class UHShowcaseItemHandler : MonoBehaviour {
 										
 				// True when the item is not yet purchased, so showIfLocked decides whether this
 				// object appears for locked or for owned items.
-				bool currentUnlockedStatus = !ingameItemManager.items[displayIndex].purchased;
+				bool currentLockedStatus = !ingameItemManager.items[displayIndex].purchased;
 				bool visibility = false;
 				
-				if(currentUnlockedStatus == true){
+				if(currentLockedStatus == true){
 					visibility = showIfLocked;
 				}else{
 					visibility = !showIfLocked;
